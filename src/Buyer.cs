@@ -398,6 +398,15 @@ public class Buyer : MonoBehaviour
 
   public void buyObject(Enums.BuyProduct product)
   {
+    if (!AppStore.Buy(product.ToString()))
+    {
+      Debug.Log("Store: " + product + " not paid");
+      return;
+    }
+    if (product == Enums.BuyProduct.NoAds)
+      InitAd(true);
+    else
+      BuyPurchase(product);
   }
 
   public int GetPrice(int category, int num)
@@ -448,7 +457,12 @@ public class Buyer : MonoBehaviour
 
   public void RestoreTransactions()
   {
-
+    InitAd(AppStore.Owns(Enums.BuyProduct.NoAds.ToString()));
+    foreach (Enums.BuyProduct product in new[] { Enums.BuyProduct.TrainEngine, Enums.BuyProduct.TrainStop, Enums.BuyProduct.TrainBrake, Enums.BuyProduct.TrainWagon })
+    {
+      if (AppStore.Owns(product.ToString()))
+        InitPrefs(product, true);
+    }
   }
 
   public void InitAd(bool removed)
