@@ -31,7 +31,7 @@ public static class Scene
     button(cabin, "doors", tutorial.closeTutor);
     button(cabin, "beep", tutorial.closeTutor);
     button(cabin, "speed_slider", tutorial.closeTutor).AddComponent<Slider>();
-    button(cabin, "setprefs", null);
+    add(cabin, "setprefs").AddComponent<Image>();
 
     screen.prefsMenu = add(null, "prefs_menu");
     foreach (string category in new[] { "category1", "category2", "category4" })
@@ -136,8 +136,7 @@ public static class Scene
   {
     GameObject gameObject = add(parent, name);
     gameObject.AddComponent<Image>();
-    if (onClick != null)
-      gameObject.AddComponent<Button>().onClick.AddListener(onClick);
+    gameObject.AddComponent<Button>().onClick.AddListener(onClick);
     return gameObject;
   }
 
