@@ -1,7 +1,6 @@
 // The game's scene, built in code as Unity would load it: the objects the scripts look up by name,
 // the inspector values, and each button bound to its handler. The tests build the same scene.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
