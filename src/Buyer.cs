@@ -227,7 +227,7 @@ public class Buyer : MonoBehaviour
     {
       num = 3;
     }
-    if (num < 2)
+    if (num <= pricesWagons.Count)
     {
       addMoney = (int)(pricesWagons[num - 1] * 0.3f);
     }

@@ -44,6 +44,9 @@ public class MissionController: MonoBehaviour
 		
 	}
 	void migrationMissions() {
+		int mission3Done = PlayerPrefs.GetInt ("mission3");
+		int mission8Done = PlayerPrefs.GetInt ("mission8");
+		int mission11Done = PlayerPrefs.GetInt ("mission11");
 		if (PlayerPrefs.GetInt ("mission1station") != 0) {
 			Mission p = new Mission ();
 			p.value = PlayerPrefs.GetInt ("mission1station");
@@ -52,6 +55,7 @@ public class MissionController: MonoBehaviour
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission1", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission1station");
 
 
 		}
@@ -63,6 +67,7 @@ public class MissionController: MonoBehaviour
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission3", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission2pass");
 
 
 		}
@@ -70,11 +75,12 @@ public class MissionController: MonoBehaviour
 			Mission p = new Mission ();
 			p.value = PlayerPrefs.GetInt ("mission3km");
 			p.tempvalue = PlayerPrefs.GetInt ("mission3countkm");
-			if (PlayerPrefs.GetInt ("mission3") != 0) {
+			if (mission3Done != 0) {
 				p.completed = true;
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission2", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission3km");
 
 
 		}
@@ -96,6 +102,7 @@ public class MissionController: MonoBehaviour
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission5", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission6beep");
 
 
 		}
@@ -107,17 +114,19 @@ public class MissionController: MonoBehaviour
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission7", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission7stop");
 
 
 		}
 		if (PlayerPrefs.GetInt ("mission8st") != 0) {
 			Mission p = new Mission ();
 			p.value = PlayerPrefs.GetInt ("mission8st");
-			if (PlayerPrefs.GetInt ("mission8") != 0) {
+			if (mission8Done != 0) {
 				p.completed = true;
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission12", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission8st");
 
 
 		}
@@ -129,6 +138,7 @@ public class MissionController: MonoBehaviour
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission16", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission9pass");
 
 
 		}
@@ -146,11 +156,12 @@ public class MissionController: MonoBehaviour
 			Mission p = new Mission ();
 			p.value = PlayerPrefs.GetInt ("mission11km");
 			p.tempvalue = PlayerPrefs.GetInt ("mission11countkm");
-			if (PlayerPrefs.GetInt ("mission11") != 0) {
+			if (mission11Done != 0) {
 				p.completed = true;
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission18", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission11km");
 
 
 		}
@@ -162,6 +173,7 @@ public class MissionController: MonoBehaviour
 			}
 			string dataAsJson = JsonUtility.ToJson (p);
 			PlayerPrefs.SetString ("mission19", dataAsJson);
+			PlayerPrefs.DeleteKey ("mission13station");
 
 
 		}

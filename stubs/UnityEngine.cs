@@ -305,6 +305,12 @@ namespace UnityEngine
       set(key, value);
     }
 
+    public static void DeleteKey(string key)
+    {
+      load().Remove(key);
+      File.WriteAllText(file, JsonSerializer.Serialize(prefs, options));
+    }
+
     public static void DeleteAll()
     {
       load().Clear();

@@ -74,19 +74,33 @@ public class MissionTests
   }
 
   [Fact]
-  public void OldSaveBecomesTheNewMissions()
+  public void OldSaveBecomesTheNewMissionsOnce()
   {
     Game.Fresh();
     PlayerPrefs.SetInt("mission1station", 5);
     PlayerPrefs.SetInt("mission1", 1);
-    PlayerPrefs.SetInt("mission3km", 20);
+    PlayerPrefs.SetInt("mission2pass", 20);
+    PlayerPrefs.SetInt("mission3km", 50);
     PlayerPrefs.SetInt("mission3countkm", 7);
+    PlayerPrefs.SetInt("mission3", 1);
     PlayerPrefs.SetInt("mission4", 1);
+    PlayerPrefs.SetInt("mission8st", 3);
+    PlayerPrefs.SetInt("mission8", 1);
+    PlayerPrefs.SetInt("mission10", 1);
+    PlayerPrefs.SetInt("mission11km", 9);
+    PlayerPrefs.SetInt("mission11", 1);
     Game.Start();
     Assert.Equal("mission_done", Game.SpriteOf("mission1"));
+    Assert.Equal("mission_done", Game.SpriteOf("mission2"));
     Assert.Equal("mission_done", Game.SpriteOf("mission8"));
-    Assert.Equal("Missions 2/20", Game.TextOf("mission_text"));
-    Assert.Equal("Mission 2: 20/50", Game.TextOf("mission_text_current"));
+    Assert.Equal("mission_done", Game.SpriteOf("mission12"));
+    Assert.Equal("mission_done", Game.SpriteOf("mission18"));
+    Assert.Equal("Missions 6/20", Game.TextOf("mission_text"));
     Assert.Contains("\"tempvalue\":7", PlayerPrefs.GetString("mission2"));
+    missions.startMission(3, 5);
+
+    Game.Start();
+    Assert.Equal("Missions 6/20", Game.TextOf("mission_text"));
+    Assert.Equal("Mission 3: 25/30", Game.TextOf("mission_text_current"));
   }
 }

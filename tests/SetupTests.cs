@@ -43,7 +43,7 @@ public class SetupTests
   }
 
   [Fact]
-  public void SellingABoughtReserveWagonPaysBack30Percent()
+  public void SellingABoughtWagonPaysBack30PercentOfItsPrice()
   {
     Game.Fresh();
     PlayerPrefs.SetInt("allmoney", 100000);
@@ -56,6 +56,10 @@ public class SetupTests
     Assert.Equal(93000, PlayerPrefs.GetInt("allmoney"));
     Assert.Equal("$ 93000", Game.TextOf("money_choose"));
     Assert.Equal("3/10", Game.TextOf("wagon_count"));
+    Game.Click("wagon2_buy");
+    Game.Click("yes");
+    Game.Click("wagon4");
+    Assert.Equal("Sell for 7500 $?", Game.TextOf("box_text"));
   }
 
   [Fact]
