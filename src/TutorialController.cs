@@ -32,7 +32,7 @@ public class TutorialController : MonoBehaviour
     {
     }
 
-    public void showTutor(int currentTutor, string tutorText, string targetPanent, string targetName)
+    public void showTutor(int currentTutor, string tutorText, string targetParent, string targetName)
     {
         if (PlayerPrefs.GetInt("tutor" + currentTutor).Equals(1))
         {
@@ -44,18 +44,18 @@ public class TutorialController : MonoBehaviour
         GetComponent<ScreenController>().tutorialMenu.SetActive(true);
 
         GameObject viewToMove;
-        if (targetPanent.Equals("rootstart"))
+        if (targetParent.Equals("rootstart"))
         {
             viewToMove = SFun.getChildGameObject(GetComponent<ScreenController>().startScreen, targetName);
         }
         else
-            if (targetPanent.Equals("rootgame"))
+            if (targetParent.Equals("rootgame"))
         {
             viewToMove = SFun.getChildGameObject(GetComponent<ScreenController>().gameMenu, targetName);
         }
         else
         {
-            viewToMove = SFun.getChildGameObject(SFun.getChildGameObject(GetComponent<ScreenController>().gameMenu, targetPanent), targetName);
+            viewToMove = SFun.getChildGameObject(SFun.getChildGameObject(GetComponent<ScreenController>().gameMenu, targetParent), targetName);
         }
 
         //перемещение объекта на задний план
@@ -68,14 +68,14 @@ public class TutorialController : MonoBehaviour
         parent = viewForAction.parent;
         parents.Add(parent);
 
-        Transform threatment = GetComponent<ScreenController>().tutorialMenu.transform;
+        Transform tutorialMenu = GetComponent<ScreenController>().tutorialMenu.transform;
 
-        viewForAction.transform.SetParent(threatment);
+        viewForAction.transform.SetParent(tutorialMenu);
         
-      if ((currentTutor != 11 && currentTutor != 10)&&(!targetPanent.Equals("rootgame")))
+      if ((currentTutor != 11 && currentTutor != 10)&&(!targetParent.Equals("rootgame")))
         {
             addedObject = Instantiate(shine, viewToMove.transform.position, Quaternion.identity) as GameObject;
-            addedObject.transform.SetParent(threatment);// перемещение теней на задний план
+            addedObject.transform.SetParent(tutorialMenu);// перемещение теней на задний план
             
             switch (currentTutor)
             {
