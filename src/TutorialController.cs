@@ -74,7 +74,7 @@ public class TutorialController : MonoBehaviour
         
       if ((currentTutor != 11 && currentTutor != 10)&&(!targetParent.Equals("rootgame")))
         {
-            addedObject = Instantiate(shine, viewToMove.transform.position, Quaternion.identity) as GameObject;
+            addedObject = Instantiate(shine, viewToMove.transform.position, Quaternion.identity);
             addedObject.transform.SetParent(tutorialMenu);// перемещение теней на задний план
             
             switch (currentTutor)

@@ -16,13 +16,13 @@ namespace UnityEngine
 
     public virtual string name { get; set; }
 
-    public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+    public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
     {
-      GameObject from = (GameObject)original;
+      GameObject from = original as GameObject;
       GameObject copy = new GameObject(from.name + "(Clone)");
       copy.transform.position = position;
       ((RectTransform)copy.transform).sizeDelta = ((RectTransform)from.transform).sizeDelta;
-      return copy;
+      return copy as T;
     }
 
     public static void Destroy(Object obj)
