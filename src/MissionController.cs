@@ -177,9 +177,9 @@ public class MissionController: MonoBehaviour
 
 
 		}
-		fixMisssion (0);
+		fixMission (0);
 	}
-	void fixMisssion(int fixnum) {
+	void fixMission(int fixnum) {
 		for (int i = 1; i <= missionCount; i++) {
 			string json = PlayerPrefs.GetString ("mission" + i);
 			if (json.Equals (string.Empty)) {
