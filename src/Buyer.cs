@@ -7,10 +7,6 @@ using UnityEngine.UI;
 
 public class Buyer : MonoBehaviour
 {
-  public Buyer()
-  {
-  }
-
   // Use this for initialization
   private void Start()
   {
@@ -245,7 +241,7 @@ public class Buyer : MonoBehaviour
       if (buyedNum == 1)
       {
         if (GetComponent<MainController>().currentPrefs.wagonReserve <=
-          GetComponent<MainController>().startPrefs[(MainController.choose - 1)].wagonReserve)
+          GetComponent<MainController>().startPrefs[MainController.choose - 1].wagonReserve)
         {
           GetComponent<ScreenController>().showBox(LanguageController.noSellS[LanguageController.langNum], false,
             false, true,
@@ -256,7 +252,7 @@ public class Buyer : MonoBehaviour
       else if (buyedNum == 2)
       {
         if (GetComponent<MainController>().currentPrefs.wagonCoupe <=
-          GetComponent<MainController>().startPrefs[(MainController.choose - 1)].wagonCoupe)
+          GetComponent<MainController>().startPrefs[MainController.choose - 1].wagonCoupe)
         {
           GetComponent<ScreenController>().showBox(LanguageController.noSellS[LanguageController.langNum], false,
             false, true,
@@ -267,7 +263,7 @@ public class Buyer : MonoBehaviour
       else if (buyedNum == 3)
       {
         if (GetComponent<MainController>().currentPrefs.wagonSV <=
-          GetComponent<MainController>().startPrefs[(MainController.choose - 1)].wagonSV)
+          GetComponent<MainController>().startPrefs[MainController.choose - 1].wagonSV)
         {
           GetComponent<ScreenController>().showBox(LanguageController.noSellS[LanguageController.langNum], false,
             false, true,
@@ -416,8 +412,7 @@ public class Buyer : MonoBehaviour
 
   public Enums.BuyState buyObject(int category, int num)
   {
-    int newValue = 0;
-    newValue = PlayerPrefs.GetInt("allmoney") - prices[category][num];
+    int newValue = PlayerPrefs.GetInt("allmoney") - prices[category][num];
     if (newValue >= 0)
     {
       PlayerPrefs.SetInt("allmoney", newValue);
